@@ -1,0 +1,115 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using System.Windows.Input;
+using BririTra;
+
+namespace PasteGuard
+{
+    class PasteAwareTextBox : TextBox
+    {
+        private const int WM_CUT = 0x0300;
+        private const int WM_PASTE = 0x0302;
+        private const int WM_KEYDOWN = 0x100;
+        private const int WM_KEYUP = 0x101;
+        private const int VK_V = 0x56;
+        private const int VK_INSERT = 0x2d;
+
+        private PasteAwareTextBox m_nextTextBox;
+
+        public void SetNextTextBox(ref PasteAwareTextBox b)
+        {
+            m_nextTextBox = b;
+        }
+
+        protected override void WndProc(ref Message b)
+        {
+            bool msgSet = true;
+            int msg = b.Msg;
+            if (msg == WM_KEYDOWN)
+            {
+                IntPtr wParam = b.WParam;
+                int vbKey = wParam.ToInt32();
+                if (vbKey == VK_INSERT)
+                {
+                    bool leftCtrlPressed = Keyboard.GetKeyStates(Key.LeftCtrl).HasFlag(KeyStates.Down);
+                    bool rightCtrlPressed = Keyboard.GetKeyStates(Key.RightCtrl).HasFlag(KeyStates.Down);
+                    bool isPastingToControl = leftCtrlPressed || rightCtrlPressed;
+                    if (isPastingToControl)
+                    {
+                        // Dropping the Ctrl+V keydown keeps the shortcut away from the base
+                        // control; pasting is handled only by the WM_PASTE branch below.
+                        msgSet = false;
+                    }
+                }
+                else if (vbKey == VK_V)
+                {
+                    bool leftCtrlPressed = Keyboard.GetKeyStates(Key.LeftCtrl).HasFlag(KeyStates.Down);
+                    bool rightCtrlPressed = Keyboard.GetKeyStates(Key.RightCtrl).HasFlag(KeyStates.Down);
+                    bool isPastingToControl = leftCtrlPressed || rightCtrlPressed;
+                    if (isPastingToControl)
+                    {
+                        msgSet = false;
+                    }
+                }
+            }
+            else if (msg == WM_PASTE)
+            {
+                if (Clipboard.ContainsText())
+                {
+                    InsertFilteredText(Clipboard.GetText());
+                }
+
+                // WM_PASTE is swallowed even when the clipboard holds no text, so the default
+                // unfiltered paste never runs.
+                msgSet = false;
+            }
+
+            if (msgSet)
+            {
+                base.WndProc(ref b);
+            }
+        }
+
+        public void InsertFilteredText(string b)
+        {
+            if (b == null)
+            {
+                return;
+            }
+
+            string str2 = Controller.RemoveWhitespace(b);
+            // The pattern is checked against the whole stripped string before it is split, and
+            // each next box checks its remainder again.
+            if (!new Regex(Resources.CodeConverter.mCLWBJgXpS(5118)).IsMatch(str2))
+            {
+                MessageBox.Show(Resources.CodeConverter.mCLWBJgXpS(5138));
+                return;
+            }
+
+            // Replaces the whole text rather than inserting at the caret. With MaxLength 5 and
+            // "ABCDEFG", this box gets "ABCDE" and "FG" passes on.
+            string str = str2.Substring(0, Math.Min(MaxLength, str2.Length));
+            string str3 = str2.Substring(Math.Min(str2.Length, MaxLength));
+            Text = str;
+
+            // The caret moves to the end and takes focus only in the box where the text ran out.
+            if (str3 == "")
+            {
+                Select(Text.Length, 0);
+                Focus();
+                return;
+            }
+
+            // Without a next box, any overflow is dropped.
+            if (m_nextTextBox != null)
+            {
+                m_nextTextBox.InsertFilteredText(str3);
+            }
+        }
+
+        public PasteAwareTextBox()
+        {
+        }
+    }
+}

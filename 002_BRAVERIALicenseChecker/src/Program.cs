@@ -1,0 +1,78 @@
+using System;
+using System.Windows.Forms;
+using BririTra;
+
+namespace BRAVERIALicenseChecker
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            // SetCompatibleTextRenderingDefault throws once a window exists, so these calls must
+            // stay ahead of anything that may create a form.
+            Application.SetHighDpiMode(HighDpiMode.SystemAware);
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            // Set Exit Code
+            Environment.ExitCode = (int)StartLicenseActivation(args);
+        }
+
+        /// <summary>
+        /// Returns Error only when args is empty. Any non-empty args build a ProductActivation,
+        /// even if no flag matched, in which case token, version and loginCode all stay null.
+        /// </summary>
+        private static ActivationExitCode StartLicenseActivation(string[] args)
+        {
+            string token = null;
+            string version = null;
+            string loginCode = null;
+            ProductActivation activation = null;
+
+            if (args.Length > 0)
+            {
+                var tokenArgFlag = "t=";
+                var versionArgFlag = "v=";
+                var loginCodeArgFlag = "lc=";
+
+                // Flags match by case-sensitive prefix and unknown args are ignored. A repeated
+                // flag keeps the last value, so "v=1 v=2" leaves version as "2".
+                foreach (string arg in args)
+                {
+                    if (arg.StartsWith(tokenArgFlag))
+                    {
+                        // Get Token Value
+                        string argValue = arg.Substring(versionArgFlag.Length);
+                        token = argValue;
+                    }
+                    else if (arg.StartsWith(versionArgFlag))
+                    {
+                        // Get Version Value
+                        string argValue = arg.Substring(versionArgFlag.Length);
+                        version = argValue;
+                    }
+                    else if (arg.StartsWith(loginCodeArgFlag))
+                    {
+                        // Get Login Code Value
+                        string argValue = arg.Substring(loginCodeArgFlag.Length);
+                        loginCode = argValue;
+                    }
+                }
+
+                // Initilize Activation Object
+                activation = new ProductActivation(token, version, loginCode);
+            }
+
+            // Use Error Exit Code if no args
+            if (activation == null)
+                return ActivationExitCode.Error;
+
+            // Return activation result
+            return activation.ExitCode;
+        }
+    }
+}
