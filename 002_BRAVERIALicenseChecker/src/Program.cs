@@ -14,7 +14,9 @@ namespace BRAVERIALicenseChecker
         {
             // SetCompatibleTextRenderingDefault throws once a window exists, so these calls must
             // stay ahead of anything that may create a form.
+#if NETCOREAPP
             Application.SetHighDpiMode(HighDpiMode.SystemAware);
+#endif
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 

@@ -88,16 +88,16 @@ namespace BimCollabLicensing
             return decoded.Split(new char[] { cSeparator });
         }
 
-        public static ModelOnPremiseLicenseFile ReadOnPremiseLicense(string path = "")
+        public static ModelLicenseFile ReadOnPremiseLicense(string path = "")
         {
             string text = GetOnPremiseKeyFilePath();
-            ModelOnPremiseLicenseFile modelOnPremiseLicenseFile = null;
+            ModelLicenseFile modelOnPremiseLicenseFile = null;
             try
             {
                 string[] array = DecodeLicenseFields(path == "" ? text : path);
                 if (array != null)
                 {
-                    modelOnPremiseLicenseFile = new ModelOnPremiseLicenseFile();
+                    modelOnPremiseLicenseFile = new ModelLicenseFile();
                     int num = 0;
                     modelOnPremiseLicenseFile.LicenseKey = array[num];
                     num++;
@@ -313,7 +313,7 @@ namespace BimCollabLicensing
             {
                 DateTime now = DateTime.Now;
                 DateTime today = new DateTime(now.Year, now.Month, now.Day);
-                result = ((ModelOnPremiseLicenseFile)license).ActivationEndDate.CompareTo(today) < 0;
+                result = ((ModelLicenseFile)license).ActivationEndDate.CompareTo(today) < 0;
             }
             return result;
         }
@@ -326,7 +326,7 @@ namespace BimCollabLicensing
                 DateTime now = DateTime.Now;
                 DateTime today = new DateTime(now.Year, now.Month, now.Day);
                 DateTime dateTime = today.AddDays(days);
-                result = ((ModelOnPremiseLicenseFile)license).ActivationEndDate.CompareTo(dateTime) < 0;
+                result = ((ModelLicenseFile)license).ActivationEndDate.CompareTo(dateTime) < 0;
             }
             return result;
         }
@@ -339,7 +339,7 @@ namespace BimCollabLicensing
                 return result;
             }
             string machineName = Controller.GetMachineName();
-            if (string.IsNullOrEmpty(((ModelOnPremiseLicenseFile)license).MachineName))
+            if (string.IsNullOrEmpty(((ModelLicenseFile)license).MachineName))
             {
                 return result;
             }
@@ -347,7 +347,7 @@ namespace BimCollabLicensing
             {
                 return result;
             }
-            if (((ModelOnPremiseLicenseFile)license).MachineName.Trim() == machineName.Trim())
+            if (((ModelLicenseFile)license).MachineName.Trim() == machineName.Trim())
             {
                 result = true;
             }

@@ -156,6 +156,14 @@ namespace BririTra
 			set { _pFormLocation = value; }
 		}
 
+		/// <summary>
+		/// Address of the licence service; the server environment names its host.
+		/// </summary>
+		public static string ServiceLicenseWebAddress
+		{
+			get { return "https://" + EnvironmentConfigFileController.GetSubDomain() + ".licensing.example/LicenseService.svc"; }
+		}
+
 		public static bool USE_PROXY
 		{
 			get { return _bUseProxy; }
@@ -231,11 +239,11 @@ namespace BririTra
 			PROXY_PASSWORD = "";
 
 			// Proxy usage
-			var value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.LM_REGISTRY_PROXY_MODE, useCurrentUserNewLocation);
+			var value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.REG_KEY_ProxyEnabled, useCurrentUserNewLocation);
 			// The proxy mode value is read first; the legacy use-proxy value is consulted only
 			// when the mode value is absent.
 			if (value == null)
-				value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.LM_REGISTRY_USE_PROXY_LEGACY, useCurrentUserNewLocation);
+				value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.REG_KEY_UseProxy, useCurrentUserNewLocation);
 			if (value != null)
 			{
 				// Stored values may be "True"/"False" or numeric; only the number 1 counts as
@@ -250,12 +258,12 @@ namespace BririTra
 			}
 
 			// Proxy server
-			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.LM_REGISTRY_PROXY_URL, useCurrentUserNewLocation);
+			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.REG_KEY_ProxyServer, useCurrentUserNewLocation);
 			if (value != null)
 				PROXY_SERVER = value.ToString().Trim();
 
 			// Proxy port
-			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.LM_REGISTRY_PROXY_PORT, useCurrentUserNewLocation);
+			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.REG_KEY_ProxyPort, useCurrentUserNewLocation);
 			if (value != null)
 			{
 				// A port that does not parse as an integer is stored as 0.
@@ -266,7 +274,7 @@ namespace BririTra
 			}
 
 			// Proxy use credentials
-			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.LM_REGISTRY_PROXY_HTTPAUTHENTICATIONTYPE, useCurrentUserNewLocation);
+			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.REG_KEY_UseCredentials, useCurrentUserNewLocation);
 			if (value != null)
 			{
 				if (!Boolean.TryParse(value.ToString(), out var useCredentials))
@@ -276,7 +284,7 @@ namespace BririTra
 			}
 
 			// Proxy user name
-			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.LM_REGISTRY_PROXY_USERNAME, useCurrentUserNewLocation);
+			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.REG_KEY_UserName, useCurrentUserNewLocation);
 			if (value != null)
 			{
 				PROXY_USER_NAME = value.ToString().Trim();
@@ -287,7 +295,7 @@ namespace BririTra
 			}
 
 			// Proxy password
-			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.LM_REGISTRY_PROXY_PASSWORD, useCurrentUserNewLocation);
+			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.REG_KEY_Password, useCurrentUserNewLocation);
 			// The stored password carries a checksum wrapper that is removed here;
 			// SaveProxySettingsToRegistry adds it back with AppendChecksum, so both sides must
 			// change together.
@@ -301,27 +309,27 @@ namespace BririTra
 		/// </summary>
 		public static void SaveProxySettingsToRegistry()
 		{
-			ControllerRegistry.SetRegistryValue(ControllerRegistry.LM_REGISTRY_PROXY_MODE, USE_PROXY);
+			ControllerRegistry.SetRegistryValue(ControllerRegistry.REG_KEY_ProxyEnabled, USE_PROXY);
 
 			if (PROXY_SERVER == null)
 				PROXY_SERVER = "";
 			ControllerRegistry.SetRegistryValue(
-				ControllerRegistry.LM_REGISTRY_PROXY_URL, PROXY_SERVER.Trim());
+				ControllerRegistry.REG_KEY_ProxyServer, PROXY_SERVER.Trim());
 
 			ControllerRegistry.SetRegistryValue(
-				ControllerRegistry.LM_REGISTRY_PROXY_PORT, PROXY_PORT);
+				ControllerRegistry.REG_KEY_ProxyPort, PROXY_PORT);
 
-			ControllerRegistry.SetRegistryValue(ControllerRegistry.LM_REGISTRY_PROXY_HTTPAUTHENTICATIONTYPE, USE_CREDENTIALS);
+			ControllerRegistry.SetRegistryValue(ControllerRegistry.REG_KEY_UseCredentials, USE_CREDENTIALS);
 
 			if (PROXY_USER_NAME == null)
 				PROXY_USER_NAME = "";
 			ControllerRegistry.SetRegistryValue(
-				ControllerRegistry.LM_REGISTRY_PROXY_USERNAME, PROXY_USER_NAME.Trim());
+				ControllerRegistry.REG_KEY_UserName, PROXY_USER_NAME.Trim());
 
 			if (PROXY_PASSWORD == null)
 				PROXY_PASSWORD = "";
 			ControllerRegistry.SetRegistryValue(
-				ControllerRegistry.LM_REGISTRY_PROXY_PASSWORD, HexCodec.HexChecksumCodec.AppendChecksum(PROXY_PASSWORD));
+				ControllerRegistry.REG_KEY_Password, HexCodec.HexChecksumCodec.AppendChecksum(PROXY_PASSWORD));
 		}
 
 		public static void GoToHelp()
@@ -331,13 +339,10 @@ namespace BririTra
 			System.Diagnostics.Process.Start(sUrl);
 		}
 
-		/// <summary>
-		/// The prefix is put before the translated text, not before the lookup key.
-		/// </summary>
 		public static string GetButtonText(string key)
 		{
 			const string KEY_PREFIX = "BUTTON_";
-			return KEY_PREFIX + GetText(key);
+			return GetText(KEY_PREFIX + key);
 		}
 
 		public static string GetText(string key)

@@ -101,17 +101,10 @@ namespace BririTra
             try
             {
                 RegistryKey root = onLocalMachine ? Registry.LocalMachine : Registry.CurrentUser;
-                string subKey = onLocalMachine ? MachineLvlConstants.REG_KEYNAME_FULL : UserLvlConstants.REG_KEYNAME_;
-                // The path is built as base key + "\BririTra", and the value then goes
-                // into a further sub key chosen below.
-                subKey += @"\";
-                subKey += onLocalMachine ? @"BririTra" : @"BririTra";
+                // The value goes on the same key that GetRegistryValue opens.
+                string subKey = onLocalMachine ? MachineLvlConstants.REG_KEYNAME_FULL : useCurrentUserNewLocation ? UserLvlConstants.REG_KEYNAME_FULL : UserLvlConstants.REG_KEYNAME_FULL_OLD_LOCATION;
                 RegistryKey regKey = OpenOrCreateSubKey(root, subKey);
-
-                // Machine level always uses "BRAVERIA-System". User level uses "BRAVERIA-System" only for
-                // the new location, otherwise "BririTra".
-                string valueKeyName = onLocalMachine ? @"BRAVERIA-System" : useCurrentUserNewLocation ? @"BRAVERIA-System" : @"BririTra";
-                OpenOrCreateSubKey(regKey, valueKeyName).SetValue(key, value);
+                regKey.SetValue(key, value);
 
                 path_msg_successfull = true;
             }

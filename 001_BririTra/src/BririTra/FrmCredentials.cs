@@ -315,9 +315,8 @@ namespace BririTra
     }
 
     /// <summary>
-    /// Returns 0 when the port box is empty or its text doesn't convert to a 16-bit integer. A
-    /// value above 32767, such as 40000, throws inside the try and also yields 0, so callers never
-    /// see an exception from here.
+    /// Returns 0 when the port box is empty or its text doesn't convert to a port from 0 to
+    /// 65535, so callers never see an exception from here.
     /// </summary>
     private int GetPort()
     {
@@ -330,7 +329,7 @@ namespace BririTra
         {
           // Trim matches the empty check above, so a port typed with surrounding spaces still
           // converts.
-          iPort = Convert.ToInt16(this.tbPort.Text.Trim());
+          iPort = Convert.ToUInt16(this.tbPort.Text.Trim());
         } // if (!string.IsNullOrEmpty(this.tbPort.Text.Trim()))
       }
       catch (Exception)

@@ -36,13 +36,13 @@ namespace BririTra
 
         {
 
-            PrepareForm(this);
-
             InitializeComponent();
 
             // Runs after InitializeComponent, which otherwise overwrites these with placeholder
             // keys.
             this.Text = Controller.GetText("LicenseInfo");
+
+            lblMessage.Text = string.IsNullOrEmpty(Controller.STATUS_MESSAGE) ? Controller.GetText("LicenseInfoText") : Controller.STATUS_MESSAGE;
 
             btnHelp.Text = Controller.GetButtonText("ButtonHelp");
 

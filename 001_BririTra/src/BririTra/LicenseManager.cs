@@ -32,7 +32,7 @@ namespace BririTra
         /// </summary>
         internal static object LookupValue(int index)
         {
-            return ResourceLookup.StringResources.kGXoPog05Y(index);
+            return ResourceLookup.StringResources.GetString(index);
         }
     }
 
@@ -65,7 +65,7 @@ namespace BririTra
 
         internal static object LookupValue(int index)
         {
-            return ResourceLookup.StringResources.kGXoPog05Y(index);
+            return ResourceLookup.StringResources.GetString(index);
         }
     }
 }

@@ -249,7 +249,7 @@ namespace ChecksumCodec
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetResourceString(int index)
         {
-            return (string)global::ResourceStrings.NumberConverter.MHU6DnRoWL(index);
+            return (string)global::ResourceLookup.StringResources.GetString(index);
         }
         #endregion
     }

@@ -353,10 +353,5 @@ namespace DallaNo
                 UserNameField = value;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public PrivivexLicenseService_LicenseInfo()
-        {
-            InitializeInstance(this);
-        }
     }
 }

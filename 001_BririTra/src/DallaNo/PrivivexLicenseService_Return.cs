@@ -68,10 +68,5 @@ namespace DallaNo
                 TokenCollectionField = value;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public PrivivexLicenseService_Return()
-        {
-            InitializeInstance(this);
-        }
     }
 }

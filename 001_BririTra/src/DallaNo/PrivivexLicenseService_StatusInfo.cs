@@ -203,10 +203,5 @@ namespace DallaNo
                 MessageField = value;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public PrivivexLicenseService_StatusInfo()
-        {
-            InitializeInstance(this);
-        }
     }
 }

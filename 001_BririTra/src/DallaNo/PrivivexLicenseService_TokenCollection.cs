@@ -10,10 +10,5 @@ namespace DallaNo
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
     public partial class PrivivexLicenseService_TokenCollection : List<PrivivexLicenseService_TokenInfo>
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public PrivivexLicenseService_TokenCollection()
-        {
-            InitializeInstance(this);
-        }
     }
 }

@@ -84,10 +84,5 @@ namespace DallaNo
                 VersionField = value;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public PrivivexLicenseService_TokenInfo()
-        {
-            InitializeInstance(this);
-        }
     }
 }

@@ -167,7 +167,7 @@ namespace Diagnostics
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object LookupString(int id)
 		{
-			return ResourceLookup.StringResources.kGXoPog05Y(id);
+			return ResourceLookup.StringResources.GetString(id);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

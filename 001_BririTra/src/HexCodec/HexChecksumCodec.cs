@@ -297,12 +297,6 @@ namespace HexCodec
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public HexChecksumCodec() {
-            InitializeDependencies();
-            RegisterInstance(this);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int NextInt(object b, int e, int m) {
 
             return ((System.Random)b).Next(e, m);
@@ -394,10 +388,6 @@ namespace HexCodec
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object AppendFormat2(object b, object e, object m) {
             return ((StringBuilder)b).AppendFormat((string)e, m);
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InitializeDependencies() {
-            Bootstrap.Bootstrapper.Initialize();
         }
     }
 }

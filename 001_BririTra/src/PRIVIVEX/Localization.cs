@@ -407,7 +407,7 @@ namespace PRIVIVEX
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static string GetStringByIndex(int index)
 		{
-			return (string)ResourceLookup.StringResources.kGXoPog05Y(index);
+			return (string)ResourceLookup.StringResources.GetString(index);
 		}
 	}
 }

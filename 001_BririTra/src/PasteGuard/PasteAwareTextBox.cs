@@ -81,9 +81,9 @@ namespace PasteGuard
             string str2 = Controller.RemoveWhitespace(b);
             // The pattern is checked against the whole stripped string before it is split, and
             // each next box checks its remainder again.
-            if (!new Regex(Resources.CodeConverter.mCLWBJgXpS(5118)).IsMatch(str2))
+            if (!new Regex((string)ResourceLookup.StringResources.GetString(5118)).IsMatch(str2))
             {
-                MessageBox.Show(Resources.CodeConverter.mCLWBJgXpS(5138));
+                MessageBox.Show((string)ResourceLookup.StringResources.GetString(5138));
                 return;
             }
 

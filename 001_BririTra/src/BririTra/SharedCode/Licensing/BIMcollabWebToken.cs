@@ -10,6 +10,16 @@ namespace BririTra.SharedCode.Licensing
 {
     public partial class BIMcollabWebToken : JsonWebToken
     {
+        private string _bimcollabId;
+        private string _bimcollabEmail;
+        private string _zoomLicense;
+        private int _expiryUnixStampInSeconds;
+
+        public BIMcollabWebToken( string jwtEncodedString ) : base( jwtEncodedString )
+        {
+            Init( this );
+        }
+
         public string BIMcollabID
         {
             [MethodImpl( MethodImplOptions.NoInlining )]
