@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+
 namespace BririTra.SharedCode.Licensing
 {
     /// <summary>
@@ -7,7 +9,9 @@ namespace BririTra.SharedCode.Licensing
     {
         public bool PingEndpoint()
         {
-            return new ControllerServiceCall().TestConnection() == 0;
+            // The call runs on a worker thread: under Mono a web request made on a dialog's thread
+            // can wait for that thread, which waits for the request, until the call times out.
+            return Task.Run(() => new ControllerServiceCall().TestConnection()).Result == 0;
         }
     }
 }
