@@ -40,7 +40,7 @@ namespace BririTra.Tests
                 box.Close();
                 return;
             }
-            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault();
+            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
             if (busy || dialog == null)
                 return;
             // A dialog the test has no step for is closed, so that a test fails rather than waits.
