@@ -21,6 +21,7 @@ namespace BririTra.Tests
             // Values of this run only, so that settings an earlier run saved cannot pass for them.
             string port = new Random().Next(32768, 65536).ToString();
             string user = "proxy-user-" + Guid.NewGuid().ToString("N");
+            string password = "proxy-secret-" + port;
             Controller.SetProxyData(false, "", 0, false, "", "");
             using (new UserAtScreen(d =>
             {
@@ -29,6 +30,7 @@ namespace BririTra.Tests
                 Find<TextBox>(d, "tbPort").Text = port;
                 Find<CheckBox>(d, "cbUseCredentials").Checked = true;
                 Find<TextBox>(d, "tbUser").Text = user;
+                Find<TextBox>(d, "tbPassword").Text = password;
                 Find<Button>(d, "btnOK").PerformClick();
             }))
                 new FrmCredentials().ShowDialog();
@@ -39,12 +41,23 @@ namespace BririTra.Tests
             using (new UserAtScreen(d =>
             {
                 shown = string.Join("|", Find<CheckBox>(d, "cbUseProxy").Checked, Find<TextBox>(d, "tbServer").Text, Find<TextBox>(d, "tbPort").Text,
-                    Find<CheckBox>(d, "cbUseCredentials").Checked, Find<TextBox>(d, "tbUser").Text);
+                    Find<CheckBox>(d, "cbUseCredentials").Checked, Find<TextBox>(d, "tbUser").Text, Find<TextBox>(d, "tbPassword").Text);
                 d.Close();
             }))
                 new FrmCredentials().ShowDialog();
 
-            Assert.Equal("True|127.0.0.1|" + port + "|True|" + user, shown);
+            Assert.Equal("True|127.0.0.1|" + port + "|True|" + user + "|" + password, shown);
+            Assert.DoesNotContain(password, ControllerRegistry.GetRegistryValue(true, ControllerRegistry.REG_KEY_Password).ToString());
+        }
+
+        [Fact]
+        public void APasswordSavedWithOnlyAChecksumIsStillRead()
+        {
+            ControllerRegistry.SetRegistryValue(ControllerRegistry.REG_KEY_Password, System.IO.File.ReadAllText(TestMachine.Data("checksummed-password.txt")));
+
+            Controller.GetProxySettingsFromRegistry(true);
+
+            Assert.Equal("proxy-secret", Controller.PROXY_PASSWORD);
         }
 
         [Fact]

@@ -4,6 +4,8 @@ namespace BririTra
 	using System.Drawing;
 	using System.Diagnostics;
 	using System.Linq;
+	using System.Security.Cryptography;
+	using System.Text;
 	using System.Windows.Forms;
 	using System.Management;
 	using Newtonsoft.Json.Linq;
@@ -296,16 +298,24 @@ namespace BririTra
 
 			// Proxy password
 			value = ControllerRegistry.GetRegistryValue(onLocalMachine, ControllerRegistry.REG_KEY_Password, useCurrentUserNewLocation);
-			// The stored password carries a checksum wrapper that is removed here;
-			// SaveProxySettingsToRegistry adds it back with AppendChecksum, so both sides must
-			// change together.
+			// SaveProxySettingsToRegistry protects the password for this machine, so both sides
+			// must change together. A password saved before that carries only a checksum wrapper.
 			if (value != null)
-				PROXY_PASSWORD = HexCodec.HexChecksumCodec.UnwrapChecksum(value.ToString().Trim());
+			{
+				try
+				{
+					PROXY_PASSWORD = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value.ToString().Trim()), null, DataProtectionScope.LocalMachine));
+				}
+				catch (Exception)
+				{
+					PROXY_PASSWORD = HexCodec.HexChecksumCodec.UnwrapChecksum(value.ToString().Trim());
+				}
+			}
 		}
 
 		/// <summary>
-		/// Writes every proxy setting, turning null strings into empty ones first so Trim and
-		/// AppendChecksum get a string. The properties themselves are left non-null afterwards.
+		/// Writes every proxy setting, turning null strings into empty ones first so Trim and the
+		/// password's protection get a string. The properties themselves are left non-null afterwards.
 		/// </summary>
 		public static void SaveProxySettingsToRegistry()
 		{
@@ -329,7 +339,7 @@ namespace BririTra
 			if (PROXY_PASSWORD == null)
 				PROXY_PASSWORD = "";
 			ControllerRegistry.SetRegistryValue(
-				ControllerRegistry.REG_KEY_Password, HexCodec.HexChecksumCodec.AppendChecksum(PROXY_PASSWORD));
+				ControllerRegistry.REG_KEY_Password, Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(PROXY_PASSWORD), null, DataProtectionScope.LocalMachine)));
 		}
 
 		public static void GoToHelp()

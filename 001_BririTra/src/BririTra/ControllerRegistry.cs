@@ -103,8 +103,8 @@ namespace BririTra
                 RegistryKey root = onLocalMachine ? Registry.LocalMachine : Registry.CurrentUser;
                 // The value goes on the same key that GetRegistryValue opens.
                 string subKey = onLocalMachine ? MachineLvlConstants.REG_KEYNAME_FULL : useCurrentUserNewLocation ? UserLvlConstants.REG_KEYNAME_FULL : UserLvlConstants.REG_KEYNAME_FULL_OLD_LOCATION;
-                RegistryKey regKey = OpenOrCreateSubKey(root, subKey);
-                regKey.SetValue(key, value);
+                using (RegistryKey regKey = OpenOrCreateSubKey(root, subKey))
+                    regKey.SetValue(key, value);
 
                 path_msg_successfull = true;
             }
@@ -150,9 +150,6 @@ namespace BririTra
             {
                 if (onLocalMachine)
                 {
-                    // The result of this call is not kept; baseKey comes from the read-only open
-                    // below.
-                    Registry.LocalMachine.OpenSubKey(MachineLvlConstants.REG_KEYNAME_FULL, true);
                     subkey = MachineLvlConstants.REG_KEYNAME_FULL;
 
                     baseKey = Registry.LocalMachine.OpenSubKey(subkey);
@@ -189,6 +186,10 @@ namespace BririTra
                     regVal = GetRegistryValue(!onLocalMachine, key);
                 else                    // WAS USER-LVL
                     regVal = null;
+            }
+            finally
+            {
+                baseKey?.Close();
             }
 
             return regVal;
@@ -239,6 +240,10 @@ namespace BririTra
             catch (Exception)
             {
                 key_deleted = false;
+            }
+            finally
+            {
+                key4User?.Close();
             }
 
             return key_deleted;

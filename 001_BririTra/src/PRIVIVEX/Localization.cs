@@ -333,7 +333,6 @@ namespace PRIVIVEX
 				return true;
 			}
 			bool result;
-			_texts.Clear();
 			try
 			{
 				string[] fileLines = new string[0];
@@ -375,7 +374,6 @@ namespace PRIVIVEX
 				return true;
 			}
 			bool result = false;
-			_texts.Clear();
 			try
 			{
 				using (StreamReader reader = new StreamReader(Assembly.GetEntryAssembly().GetManifestResourceStream(resourceName)))

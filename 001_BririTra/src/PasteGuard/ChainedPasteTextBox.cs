@@ -29,8 +29,8 @@ namespace PasteGuard
                 keyEvent = key.ToInt32();
                 if (keyEvent == VK_V) // CTRL-v
                     ctrlKeyPressed = (Keyboard.GetKeyStates(Key.LeftCtrl) & KeyStates.Down) > 0 || (Keyboard.GetKeyStates(Key.RightCtrl) & KeyStates.Down) > 0;
-                if (keyEvent == VK_INSERT) // CTRL-Insert
-                    ctrlKeyPressed = (Keyboard.GetKeyStates(Key.LeftCtrl) & KeyStates.Down) > 0 || (Keyboard.GetKeyStates(Key.RightCtrl) & KeyStates.Down) > 0;
+                if (keyEvent == VK_INSERT) // SHIFT-Insert
+                    ctrlKeyPressed = (Keyboard.GetKeyStates(Key.LeftShift) & KeyStates.Down) > 0 || (Keyboard.GetKeyStates(Key.RightShift) & KeyStates.Down) > 0;
                 // Returning without calling the base drops this keystroke entirely, so the edit
                 // control's own handling of it never runs.
                 if (ctrlKeyPressed)
@@ -63,7 +63,7 @@ namespace PasteGuard
             // get rid of nasty control-codes by being restrictive about accepted symbols
             Regex r = new Regex("[^A-Fa-f0-9]");
 
-            if (!r.IsMatch(originalString))
+            if (r.IsMatch(originalString))
             {
                 MessageBox.Show("Please paste without unexpected characters");
                 return;

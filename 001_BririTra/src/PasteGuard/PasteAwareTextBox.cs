@@ -32,12 +32,12 @@ namespace PasteGuard
                 int vbKey = wParam.ToInt32();
                 if (vbKey == VK_INSERT)
                 {
-                    bool leftCtrlPressed = Keyboard.GetKeyStates(Key.LeftCtrl).HasFlag(KeyStates.Down);
-                    bool rightCtrlPressed = Keyboard.GetKeyStates(Key.RightCtrl).HasFlag(KeyStates.Down);
-                    bool isPastingToControl = leftCtrlPressed || rightCtrlPressed;
+                    bool leftShiftPressed = Keyboard.GetKeyStates(Key.LeftShift).HasFlag(KeyStates.Down);
+                    bool rightShiftPressed = Keyboard.GetKeyStates(Key.RightShift).HasFlag(KeyStates.Down);
+                    bool isPastingToControl = leftShiftPressed || rightShiftPressed;
                     if (isPastingToControl)
                     {
-                        // Dropping the Ctrl+V keydown keeps the shortcut away from the base
+                        // Dropping the Shift+Insert keydown keeps the shortcut away from the base
                         // control; pasting is handled only by the WM_PASTE branch below.
                         msgSet = false;
                     }
