@@ -26,20 +26,20 @@ namespace BRAVERIALicenseChecker
 
         /// <summary>
         /// Returns Error only when args is empty. Any non-empty args build a ProductActivation,
-        /// even if no flag matched, in which case token, version and loginCode all stay null.
+        /// even if no flag matched, in which case token, version and languageCode all stay null.
         /// </summary>
         private static ActivationExitCode StartLicenseActivation(string[] args)
         {
             string token = null;
             string version = null;
-            string loginCode = null;
+            string languageCode = null;
             ProductActivation activation = null;
 
             if (args.Length > 0)
             {
                 var tokenArgFlag = "t=";
                 var versionArgFlag = "v=";
-                var loginCodeArgFlag = "lc=";
+                var languageCodeArgFlag = "lc=";
 
                 // Flags match by case-sensitive prefix and unknown args are ignored. A repeated
                 // flag keeps the last value, so "v=1 v=2" leaves version as "2".
@@ -48,25 +48,22 @@ namespace BRAVERIALicenseChecker
                     if (arg.StartsWith(tokenArgFlag))
                     {
                         // Get Token Value
-                        string argValue = arg.Substring(versionArgFlag.Length);
-                        token = argValue;
+                        token = arg.Substring(tokenArgFlag.Length);
                     }
                     else if (arg.StartsWith(versionArgFlag))
                     {
                         // Get Version Value
-                        string argValue = arg.Substring(versionArgFlag.Length);
-                        version = argValue;
+                        version = arg.Substring(versionArgFlag.Length);
                     }
-                    else if (arg.StartsWith(loginCodeArgFlag))
+                    else if (arg.StartsWith(languageCodeArgFlag))
                     {
-                        // Get Login Code Value
-                        string argValue = arg.Substring(loginCodeArgFlag.Length);
-                        loginCode = argValue;
+                        // Get Language Code Value
+                        languageCode = arg.Substring(languageCodeArgFlag.Length);
                     }
                 }
 
-                // Initilize Activation Object
-                activation = new ProductActivation(token, version, loginCode);
+                // Initialize Activation Object
+                activation = new ProductActivation(token, version, languageCode);
             }
 
             // Use Error Exit Code if no args
