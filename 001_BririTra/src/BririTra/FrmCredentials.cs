@@ -13,7 +13,7 @@ namespace BririTra
   public class FrmCredentials : Form
   {
     #region Variables Declaration
-    private bool bNonNumberEnteredInLicenseKey;
+    private bool bNonNumberEnteredInPort;
 
     private Label lblMessageServer;
     private Label lblMessageCredentials;
@@ -53,17 +53,17 @@ namespace BririTra
       //
       // Reset Controls data
       //
-      this.Text = Controller.GetText((string)ControlsText.FrmCredentials);
-      this.gbProxyServer.Text = Controller.GetText((string)ControlsText.gbProxyServer);
-      this.gbProxyCredentials.Text = Controller.GetText((string)ControlsText.gbProxyCredentials);
-      this.btnTestConnection.Text = Controller.GetButtonText((string)ButtonsControls.BtnTestConnection);
-      this.btnOK.Text = Controller.GetButtonText((string)ButtonsControls.BtnOK);
-      this.cbUseProxy.Text = Controller.GetText((string)ControlsText.cbUseProxy);
-      this.cbUseCredentials.Text = Controller.GetText((string)ControlsText.cbUseCredentials);
-      lblServer.Text = Controller.GetText((string)ControlsText.lblServer) + ":";
-      lblPort.Text = Controller.GetText((string)ControlsText.lblPort) + ":";
-      lblUser.Text = Controller.GetText((string)ControlsText.lblUser) + ":";
-      lblPassword.Text = Controller.GetText((string)ControlsText.lblPassword) + ":";
+      this.Text = Controller.GetText(ControlsText.FrmCredentials);
+      this.gbProxyServer.Text = Controller.GetText(ControlsText.gbProxyServer);
+      this.gbProxyCredentials.Text = Controller.GetText(ControlsText.gbProxyCredentials);
+      this.btnTestConnection.Text = Controller.GetButtonText(ButtonsControls.BtnTestConnection);
+      this.btnOK.Text = Controller.GetButtonText(ButtonsControls.BtnOK);
+      this.cbUseProxy.Text = Controller.GetText(ControlsText.cbUseProxy);
+      this.cbUseCredentials.Text = Controller.GetText(ControlsText.cbUseCredentials);
+      lblServer.Text = Controller.GetText(ControlsText.lblServer) + ":";
+      lblPort.Text = Controller.GetText(ControlsText.lblPort) + ":";
+      lblUser.Text = Controller.GetText(ControlsText.lblUser) + ":";
+      lblPassword.Text = Controller.GetText(ControlsText.lblPassword) + ":";
 
       this.Load += new System.EventHandler(this.FrmCredentials_Load);
       this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmCredentials_FormClosing);
@@ -73,7 +73,7 @@ namespace BririTra
       // The overlay label fills the group box from the server label's position with a 10-pixel
       // margin: 259 - (6 + 10) = 243 wide and 99 - (45 + 10) = 44 high with the designer sizes.
       MessageSize = new System.Drawing.Size(this.gbProxyServer.Size.Width, this.gbProxyServer.Size.Height);
-      this.lblMessageServer.Text = Controller.GetText((string)ControlsText.lblMessageServer);
+      this.lblMessageServer.Text = Controller.GetText(ControlsText.lblMessageServer);
       ControlLocation = this.lblServer.Location;
       x = ControlLocation.X;
       y = ControlLocation.Y;
@@ -95,7 +95,7 @@ namespace BririTra
       y = ControlLocation.Y;
       MessageSize.Width -= x + 10;
       MessageSize.Height -= y + 10;
-      this.lblMessageCredentials.Text = Controller.GetText((string)ControlsText.lblMessageCredentials);
+      this.lblMessageCredentials.Text = Controller.GetText(ControlsText.lblMessageCredentials);
       this.lblMessageCredentials.Location = new System.Drawing.Point(x, y);
       this.lblMessageCredentials.Size = new System.Drawing.Size(MessageSize.Width, MessageSize.Height);
       this.gbProxyCredentials.Controls.Add(lblMessageCredentials);
@@ -111,7 +111,7 @@ namespace BririTra
       tbPassword.Text = Controller.PROXY_PASSWORD;
 
       // Starting at 0 lets FormClosing tell whether anything has already set a status.
-      Controller.APPLICATION_STATUS_CODE = 0;
+      Controller.APPLICATION_STATUS_CODE = Controller.STATUS_IN_PROGRESS;
 
       EnableControlsProxyServer(Controller.USE_PROXY);
       if (Controller.USE_PROXY)
@@ -138,9 +138,9 @@ namespace BririTra
       Controller.FORM_LOCATION = this.Location;
       // The constructor resets the status to 0, so any close that didn't go through OK still ends
       // with status 5.
-      if (Controller.APPLICATION_STATUS_CODE == 0)
+      if (Controller.APPLICATION_STATUS_CODE == Controller.STATUS_IN_PROGRESS)
       {
-        Controller.APPLICATION_STATUS_CODE = 5;
+        Controller.APPLICATION_STATUS_CODE = Controller.STATUS_CLOSE;
       }
     } //FrmCredentials_FormClosing
 
@@ -153,7 +153,7 @@ namespace BririTra
       // what this dialog set.
       Controller.SetProxyData(this.cbUseProxy.Checked, this.tbServer.Text, iPort, this.cbUseCredentials.Checked, this.tbUser.Text, this.tbPassword.Text);
       Controller.SaveProxySettingsToRegistry();
-      Controller.APPLICATION_STATUS_CODE = 5;
+      Controller.APPLICATION_STATUS_CODE = Controller.STATUS_CLOSE;
       this.Close();
     }
 
@@ -168,15 +168,15 @@ namespace BririTra
       // is on screen rather than what was saved.
       Controller.SetProxyData(this.cbUseProxy.Checked, this.tbServer.Text, iPort, this.cbUseCredentials.Checked, this.tbUser.Text, this.tbPassword.Text);
       bool bSuccess = client.PingEndpoint();
-      sCaption = Controller.GetText((string)ControlsText.FrmCredentials);
+      sCaption = Controller.GetText(ControlsText.FrmCredentials);
       if (bSuccess)
-        MessageBox.Show(Controller.GetText((string)ControlsText.lblMessageTestCredentialsSuccessful), sCaption);
+        MessageBox.Show(Controller.GetText(ControlsText.lblMessageTestCredentialsSuccessful), sCaption);
       else
       {
         MessageBox.Show(
-          Controller.GetText((string)ControlsText.lblMessageTestCredentials, new object[] { "license server" }) +
-          Controller.GetText((string)ControlsText.lblMessageTestCredentialsFailed), sCaption);
-        MessageBox.Show(Controller.GetText((string)ControlsText.lblMessageTestCredentialsCheckSettings), sCaption);
+          Controller.GetText(ControlsText.lblMessageTestCredentials, new object[] { "license server" }) +
+          Controller.GetText(ControlsText.lblMessageTestCredentialsFailed), sCaption);
+        MessageBox.Show(Controller.GetText(ControlsText.lblMessageTestCredentialsCheckSettings), sCaption);
       }
 
       //Retrieve Proxy Configuration if Configured from Registry
@@ -187,17 +187,17 @@ namespace BririTra
     /// Decides per key whether the following KeyPress is suppressed; the flag is cleared on every
     /// key so one rejected key doesn't block the next.
     /// </summary>
-    private void KeyDown(object sender, KeyEventArgs e)
+    private void tbPort_KeyDown(object sender, KeyEventArgs e)
     {
-      this.bNonNumberEnteredInLicenseKey = false;
+      this.bNonNumberEnteredInPort = false;
 
       // For Ctrl+V the clipboard text is checked as a whole; anything that doesn't parse as an
       // integer after trimming sets the flag.
       if ((e.KeyCode == Keys.V) && (e.Modifiers == Keys.Control))
       {
-        string text = (string)Clipboard.GetText();
+        string text = Clipboard.GetText();
         if (!int.TryParse(text.Trim(), out _))
-          this.bNonNumberEnteredInLicenseKey = true;
+          this.bNonNumberEnteredInPort = true;
         return;
       }
 
@@ -205,23 +205,23 @@ namespace BririTra
           !((e.KeyCode >= Keys.NumPad0) && (e.KeyCode <= Keys.NumPad9)) &&
           (e.KeyCode != Keys.Back))
       {
-        this.bNonNumberEnteredInLicenseKey = true;
+        this.bNonNumberEnteredInPort = true;
       }
 
       // With Shift held, the digit row produces symbols, so those keys are rejected even though
       // their key codes are digits.
       if (Control.ModifierKeys == Keys.Shift)
       {
-        this.bNonNumberEnteredInLicenseKey = true;
+        this.bNonNumberEnteredInPort = true;
       }
     }
 
     /// <summary>
     /// KeyPress fires after KeyDown for the same key, so it reads the flag KeyDown has just set.
     /// </summary>
-    private void KeyPress(object sender, KeyPressEventArgs e)
+    private void tbPort_KeyPress(object sender, KeyPressEventArgs e)
     {
-      if (bNonNumberEnteredInLicenseKey)
+      if (bNonNumberEnteredInPort)
         e.Handled = true;
     }
 
@@ -282,12 +282,12 @@ namespace BririTra
     /// </summary>
     private void EnableControlsProxyCredentials(bool b)
     {
-      SetIndependentModeControlsVisible(b);
+      SetProxyCredentialsControlsVisible(b);
       this.lblPassword.Visible = b;
       SetVisibleLabelMessageCredentials(!b);
     }
 
-    private void SetIndependentModeControlsVisible(bool b)
+    private void SetProxyCredentialsControlsVisible(bool b)
     {
       SetVisibleLabelUser(b);
       SetVisibleTextBoxUser(b);
@@ -410,8 +410,8 @@ namespace BririTra
       this.tbPort.Name = "tbPort";
       this.tbPort.Size = new System.Drawing.Size(138, 20);
       this.tbPort.TabIndex = 2;
-      this.tbPort.KeyDown += new System.Windows.Forms.KeyEventHandler(this.KeyDown);
-      this.tbPort.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.KeyPress);
+      this.tbPort.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tbPort_KeyDown);
+      this.tbPort.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbPort_KeyPress);
       // 
       // cbUseProxy
       // 

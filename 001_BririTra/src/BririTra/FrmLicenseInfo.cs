@@ -54,7 +54,7 @@ namespace BririTra
 
             // Reset on each construction so the closing handler can tell whether this instance
             // already set a code.
-            Controller.APPLICATION_STATUS_CODE = 0;
+            Controller.APPLICATION_STATUS_CODE = Controller.STATUS_IN_PROGRESS;
 
         }
 
@@ -88,7 +88,7 @@ namespace BririTra
 
         {
 
-            Controller.APPLICATION_STATUS_CODE = 5;
+            Controller.APPLICATION_STATUS_CODE = Controller.STATUS_CLOSE;
 
             base.Close();
 
@@ -102,11 +102,11 @@ namespace BririTra
 
             // Zero means no button set a code, as when the title-bar close or Alt+F4 is used; this
             // makes every way of closing report 5.
-            if (Controller.APPLICATION_STATUS_CODE == 0)
+            if (Controller.APPLICATION_STATUS_CODE == Controller.STATUS_IN_PROGRESS)
 
             {
 
-                Controller.APPLICATION_STATUS_CODE = 5;
+                Controller.APPLICATION_STATUS_CODE = Controller.STATUS_CLOSE;
 
             }
 
