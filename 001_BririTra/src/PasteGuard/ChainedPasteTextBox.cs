@@ -21,19 +21,18 @@ namespace PasteGuard
         protected override void WndProc(ref Message m)
         {
             int keyEvent = 0;
-            bool ctrlKeyPressed = false;
+            bool pasteKeyPressed = false;
             // someone hits the paste key?
             if (m.Msg == WM_KEYDOWN)
             {
-                IntPtr key = m.WParam;
-                keyEvent = key.ToInt32();
+                keyEvent = m.WParam.ToInt32();
                 if (keyEvent == VK_V) // CTRL-v
-                    ctrlKeyPressed = (Keyboard.GetKeyStates(Key.LeftCtrl) & KeyStates.Down) > 0 || (Keyboard.GetKeyStates(Key.RightCtrl) & KeyStates.Down) > 0;
+                    pasteKeyPressed = (Keyboard.GetKeyStates(Key.LeftCtrl) & KeyStates.Down) > 0 || (Keyboard.GetKeyStates(Key.RightCtrl) & KeyStates.Down) > 0;
                 if (keyEvent == VK_INSERT) // SHIFT-Insert
-                    ctrlKeyPressed = (Keyboard.GetKeyStates(Key.LeftShift) & KeyStates.Down) > 0 || (Keyboard.GetKeyStates(Key.RightShift) & KeyStates.Down) > 0;
+                    pasteKeyPressed = (Keyboard.GetKeyStates(Key.LeftShift) & KeyStates.Down) > 0 || (Keyboard.GetKeyStates(Key.RightShift) & KeyStates.Down) > 0;
                 // Returning without calling the base drops this keystroke entirely, so the edit
                 // control's own handling of it never runs.
-                if (ctrlKeyPressed)
+                if (pasteKeyPressed)
                     return;
             }
             else if (m.Msg == WM_PASTE)
@@ -41,8 +40,7 @@ namespace PasteGuard
                 // only check the clipboard if the user pressed paste
                 if (Clipboard.ContainsText())
                 {
-                    var text = (string)Clipboard.GetText();
-                    InsertFilteredText(text);
+                    InsertFilteredText(Clipboard.GetText());
                 }
                 // Return even when the clipboard has no text, so the default paste never runs and
                 // WM_PASTE always goes through this filter.
@@ -58,7 +56,7 @@ namespace PasteGuard
                 return;
             // Whitespace is stripped before splitting, so the length split below counts only the
             // characters that are kept.
-            string originalString = (string)BririTra.Controller.RemoveWhitespace(text);
+            string originalString = BririTra.Controller.RemoveWhitespace(text);
 
             // get rid of nasty control-codes by being restrictive about accepted symbols
             Regex r = new Regex("[^A-Fa-f0-9]");

@@ -17,19 +17,18 @@ namespace PasteGuard
 
         private PasteAwareTextBox m_nextTextBox;
 
-        public void SetNextTextBox(ref PasteAwareTextBox b)
+        public void SetNextTextBox(ref PasteAwareTextBox nextTextBox)
         {
-            m_nextTextBox = b;
+            m_nextTextBox = nextTextBox;
         }
 
-        protected override void WndProc(ref Message b)
+        protected override void WndProc(ref Message m)
         {
-            bool msgSet = true;
-            int msg = b.Msg;
+            bool callBase = true;
+            int msg = m.Msg;
             if (msg == WM_KEYDOWN)
             {
-                IntPtr wParam = b.WParam;
-                int vbKey = wParam.ToInt32();
+                int vbKey = m.WParam.ToInt32();
                 if (vbKey == VK_INSERT)
                 {
                     bool leftShiftPressed = Keyboard.GetKeyStates(Key.LeftShift).HasFlag(KeyStates.Down);
@@ -39,7 +38,7 @@ namespace PasteGuard
                     {
                         // Dropping the Shift+Insert keydown keeps the shortcut away from the base
                         // control; pasting is handled only by the WM_PASTE branch below.
-                        msgSet = false;
+                        callBase = false;
                     }
                 }
                 else if (vbKey == VK_V)
@@ -49,7 +48,7 @@ namespace PasteGuard
                     bool isPastingToControl = leftCtrlPressed || rightCtrlPressed;
                     if (isPastingToControl)
                     {
-                        msgSet = false;
+                        callBase = false;
                     }
                 }
             }
@@ -62,26 +61,26 @@ namespace PasteGuard
 
                 // WM_PASTE is swallowed even when the clipboard holds no text, so the default
                 // unfiltered paste never runs.
-                msgSet = false;
+                callBase = false;
             }
 
-            if (msgSet)
+            if (callBase)
             {
-                base.WndProc(ref b);
+                base.WndProc(ref m);
             }
         }
 
-        public void InsertFilteredText(string b)
+        public void InsertFilteredText(string text)
         {
-            if (b == null)
+            if (text == null)
             {
                 return;
             }
 
-            string str2 = Controller.RemoveWhitespace(b);
+            string originalString = Controller.RemoveWhitespace(text);
             // The pattern is checked against the whole stripped string before it is split, and
             // each next box checks its remainder again.
-            if (!new Regex((string)ResourceLookup.StringResources.GetString(5118)).IsMatch(str2))
+            if (!new Regex((string)ResourceLookup.StringResources.GetString(5118)).IsMatch(originalString))
             {
                 MessageBox.Show((string)ResourceLookup.StringResources.GetString(5138));
                 return;
@@ -89,12 +88,12 @@ namespace PasteGuard
 
             // Replaces the whole text rather than inserting at the caret. With MaxLength 5 and
             // "ABCDEFG", this box gets "ABCDE" and "FG" passes on.
-            string str = str2.Substring(0, Math.Min(MaxLength, str2.Length));
-            string str3 = str2.Substring(Math.Min(str2.Length, MaxLength));
-            Text = str;
+            string stringChange = originalString.Substring(0, Math.Min(MaxLength, originalString.Length));
+            string stringRemainder = originalString.Substring(Math.Min(originalString.Length, MaxLength));
+            Text = stringChange;
 
             // The caret moves to the end and takes focus only in the box where the text ran out.
-            if (str3 == "")
+            if (stringRemainder == "")
             {
                 Select(Text.Length, 0);
                 Focus();
@@ -104,12 +103,8 @@ namespace PasteGuard
             // Without a next box, any overflow is dropped.
             if (m_nextTextBox != null)
             {
-                m_nextTextBox.InsertFilteredText(str3);
+                m_nextTextBox.InsertFilteredText(stringRemainder);
             }
-        }
-
-        public PasteAwareTextBox()
-        {
         }
     }
 }
