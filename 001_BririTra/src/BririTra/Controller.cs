@@ -61,7 +61,7 @@ namespace BririTra
 
 		private static bool _bUseProxy;
 		private static string _sProxyServer;
-		private static int _sProxyPort;
+		private static int _iProxyPort;
 		private static bool _bUseCredentials;
 		private static string _sProxyUserName;
 		private static string _sProxyPassword;
@@ -178,8 +178,8 @@ namespace BririTra
 		}
 		public static int PROXY_PORT
 		{
-			get { return _sProxyPort; }
-			set { _sProxyPort = value; }
+			get { return _iProxyPort; }
+			set { _iProxyPort = value; }
 		}
 		public static bool USE_CREDENTIALS
 		{
@@ -215,8 +215,7 @@ namespace BririTra
 
 		public static string GetUserName()
 		{
-			string sUserName = System.Environment.UserName;
-			return System.Environment.UserDomainName + @"\" + sUserName;
+			return System.Environment.UserDomainName + @"\" + System.Environment.UserName;
 		}
 
 		public static void SetProxyData(
@@ -224,7 +223,7 @@ namespace BririTra
 		{
 			_bUseProxy = useProxy;
 			_sProxyServer = server;
-			_sProxyPort = port;
+			_iProxyPort = port;
 			_bUseCredentials = useCredentials;
 			_sProxyUserName = username;
 			_sProxyPassword = password;

@@ -96,7 +96,7 @@ namespace BririTra
         /// </summary>
         public static bool SetRegistryValue(bool onLocalMachine, string key, object value, bool onExceptionWriteInCurrentUser = true, bool useCurrentUserNewLocation = false)
         {
-            bool path_msg_successfull = false;
+            bool valueWritten = false;
 
             try
             {
@@ -106,7 +106,7 @@ namespace BririTra
                 using (RegistryKey regKey = OpenOrCreateSubKey(root, subKey))
                     regKey.SetValue(key, value);
 
-                path_msg_successfull = true;
+                valueWritten = true;
             }
             catch (Exception)
             {
@@ -116,15 +116,15 @@ namespace BririTra
                 {
                     // useCurrentUserNewLocation is not passed on, so the fallback write always
                     // goes to the old user location.
-                    path_msg_successfull = SetRegistryValue(!onLocalMachine, key, value, true);
+                    valueWritten = SetRegistryValue(!onLocalMachine, key, value, true);
                 }
                 else
                 {
-                    path_msg_successfull = false;
+                    valueWritten = false;
                 }
             }
 
-            return path_msg_successfull;
+            return valueWritten;
         }
 
 
@@ -200,7 +200,7 @@ namespace BririTra
         /// </summary>
         public static bool DeleteRegistryValue(bool onLocalMachine, string key, bool useCurrentUserNewLocation = true)
         {
-            RegistryKey key4User = null;
+            RegistryKey regKey = null;
 
             bool key_deleted = false;
             try
@@ -210,7 +210,7 @@ namespace BririTra
                     RegistryKey baseKey = Microsoft.Win32.Registry.LocalMachine;
                     string subkey = MachineLvlConstants.REG_KEYNAME_FULL;
 
-                    key4User = baseKey.OpenSubKey(subkey, true);
+                    regKey = baseKey.OpenSubKey(subkey, true);
                 }
                 else    // if !onLocalMachine
                 {
@@ -225,13 +225,13 @@ namespace BririTra
                         subkey = UserLvlConstants.REG_KEYNAME_FULL_OLD_LOCATION;
                     }
 
-                    key4User = baseKey.OpenSubKey(subkey, true);
+                    regKey = baseKey.OpenSubKey(subkey, true);
                 }
 
                 // A missing key still counts as deleted. DeleteValue throws when the value itself
                 // is missing, which returns false.
-                if (key4User != null)
-                    key4User.DeleteValue(key);
+                if (regKey != null)
+                    regKey.DeleteValue(key);
 
                 // Reached only when no exception was thrown, so true also covers the case where
                 // the key did not exist.
@@ -243,7 +243,7 @@ namespace BririTra
             }
             finally
             {
-                key4User?.Close();
+                regKey?.Close();
             }
 
             return key_deleted;

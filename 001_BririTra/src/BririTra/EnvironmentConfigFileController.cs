@@ -53,8 +53,7 @@ namespace BririTra
         {
             // The result still holds the "{0}" placeholder, so callers must string.Format it with
             // an extension before using it as a file name.
-            var path = GetApplicationDataFolder() + Path.DirectorySeparatorChar + CONFIGURATION_FILE_NAME;
-            return path;
+            return GetApplicationDataFolder() + Path.DirectorySeparatorChar + CONFIGURATION_FILE_NAME;
         }
 
         public static string GetSubDomain()

@@ -87,7 +87,7 @@ namespace Diagnostics
 			{
 				// GetBytes never emits the UTF-8 byte order mark, whatever the constructor flag,
 				// so appended entries carry no BOM between them.
-				byte[] array = (byte[])GetBytes2(new UTF8Encoding(true), text);
+				byte[] array = (byte[])GetBytes(new UTF8Encoding(true), text);
 				WriteBytes(fileStream, array, 0, array.Length);
 			}
 			finally
@@ -237,7 +237,7 @@ namespace Diagnostics
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetBytes2(object encoding, object text)
+		internal static object GetBytes(object encoding, object text)
 		{
 			return ((Encoding)encoding).GetBytes((string)text);
 		}
